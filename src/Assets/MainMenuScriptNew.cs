@@ -34,7 +34,7 @@ public class MainMenuScriptNew : MonoBehaviour {
     {
         PlayerPrefs.SetInt("ModeSelection", 0);
             
-        Application.LoadLevel("Evnironment Selection");
+        Application.LoadLevel("Environment Selection");
     }
 
     public void PlayButtonClicked()
