@@ -259,12 +259,13 @@ namespace UnityEngine
         public static void Load(string name)
         {
             pending = null;
-            if (!names.Contains(name))
+            int found = names.IndexOf(name);
+            if (found < 0)
             {
                 Console.WriteLine("no scene named " + name);
                 return;
             }
-            index = names.IndexOf(name);
+            index = found;
             objects.Clear();
             started.Clear();
             timers.Clear();
