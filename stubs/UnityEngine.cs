@@ -159,6 +159,8 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) => ints[key] = value;
 
+        public static bool HasKey(string key) => ints.ContainsKey(key);
+
         public static void Save()
         {
         }
@@ -266,6 +268,8 @@ namespace UnityEngine
                 return;
             }
             index = found;
+            foreach (MonoBehaviour script in started)
+                Send(script, "OnDestroy");
             objects.Clear();
             started.Clear();
             timers.Clear();

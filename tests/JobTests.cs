@@ -143,6 +143,8 @@ public class JobTests
         Assert.Equal(500, PlayerPrefs.GetInt("UserCash"));
         Assert.Equal("500", Text("usercash"));
         Assert.Contains("video ad plays", output.ToString());
+        Run("load BusSelection");
+        Assert.Equal(500, PlayerPrefs.GetInt("UserCash"));
     }
 
     [Fact]
@@ -160,6 +162,7 @@ public class JobTests
             PlayerPrefs.DeleteAll();
             GameConstants.soomlaInit = false;
             Run("load BusSelection");
+            Assert.Single(StoreEvents.OnItemPurchased.GetInvocationList());
             Assert.Equal(1, PlayerPrefs.GetInt("Bus5Status"));
             Assert.False(Shown("unlockAll"));
         }
@@ -194,12 +197,11 @@ public class JobTests
         Run("load BusSelection", "key Escape");
         Assert.Contains("video ad plays", output.ToString());
         Assert.True(Shown("ExitDialogue"));
-        Assert.True(Host.quit);
+        Assert.False(Host.quit);
         Run("click CloseQuit");
         Assert.False(Shown("ExitDialogue"));
         Run("click QuitButtonClicked");
         Assert.True(Shown("ExitDialogue"));
-        Host.quit = false;
         Run("click QuitConfirm");
         Assert.True(Host.quit);
         var exitDialog = UnityEngine.Object.FindObjectOfType<HorizontalScrollSnapTest>().exitDialog;
@@ -305,7 +307,7 @@ public class JobTests
         Run("load Level1", "enter ParkingPosition BusFront", "wait 0.5");
         var image = UnityEngine.Object.FindObjectOfType<ParkingPositionScript>().parkingImage;
         Assert.True(image.gameObject.activeSelf);
-        Run("leave ParkingPosition Bus", "wait 1");
+        Run("leave ParkingPosition BusFront", "wait 1");
         Assert.False(image.gameObject.activeSelf);
         Assert.Equal(0, image.fillAmount);
         var bus = GameObject.Find("Bus");

@@ -39,9 +39,14 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
     void Awake()
     {
         Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID", false);
-          PlayerPrefs.SetInt("UserCash", 0);
+          if (!PlayerPrefs.HasKey("UserCash")) PlayerPrefs.SetInt("UserCash", 0);
         Soomla.Store.StoreEvents.OnSoomlaStoreInitialized += onSoomlaStoreInitialized;
         Soomla.Store.StoreEvents.OnItemPurchased += onItemPurchased;
+    }
+    void OnDestroy()
+    {
+        Soomla.Store.StoreEvents.OnSoomlaStoreInitialized -= onSoomlaStoreInitialized;
+        Soomla.Store.StoreEvents.OnItemPurchased -= onItemPurchased;
     }
     public void onItemPurchased(Soomla.Store.PurchasableVirtualItem pvi, string payload)
     {
@@ -154,7 +159,6 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
                 FindObjectOfType<GoogleMobileAdsDemoScript>().ShowInterstitial();
             }
             ExitDialogue.SetActive(true);
-            Application.Quit();
         }
 		for (int i = 0; i < btn.Length; i++) {
 

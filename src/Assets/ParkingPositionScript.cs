@@ -71,7 +71,7 @@ public class ParkingPositionScript : MonoBehaviour {
 
     void OnTriggerExit(Collider other)
     {
-        if (other.GetComponent<Collider>().tag.Equals("Player"))
+        if (other.GetComponent<Collider>().tag.Equals("GameController"))
         {
             isInParkingPosition = false;
             parkingImage.fillAmount = 0;
