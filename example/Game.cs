@@ -69,7 +69,7 @@ public static class Game
         var pause = Bind<PauseMenuScript>("PauseMenu", "PauseDialog");
         pause.PauseDialog.transform.parent = pause.transform;
         Bind<FinalPositionScript>("FinalPosition", "LevelCompleteDialog");
-        var bus = new GameObject("Bus", typeof(Rigidbody), typeof(Collider)) { tag = "Player" };
+        var bus = new GameObject("Bus", typeof(Rigidbody), typeof(Collider));
         new GameObject("BusFront", typeof(Collider)) { tag = "GameController" }.transform.parent = bus.transform;
         var stop = new GameObject("ParkingPosition", typeof(Collider));
         stop.transform.position = new Vector3(40, 0, 25);
