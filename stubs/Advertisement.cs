@@ -10,8 +10,6 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string gameId, bool testMode) => initialized = true;
 
-        public static bool isReady() => initialized;
-
         public static bool IsReady() => initialized;
 
         public static void Show() => Console.WriteLine("video ad plays");

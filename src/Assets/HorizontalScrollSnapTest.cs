@@ -134,7 +134,7 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 
             buttondistance = (int)Mathf.Abs(btn[1].GetComponent<RectTransform>().anchoredPosition.x - btn[0].GetComponent<RectTransform>().anchoredPosition.x);
 
-            if (Advertisement.isReady())
+            if (Advertisement.IsReady())
             {
                 watchVideoButton.SetActive(true);
                 watchVideoButtonMain.SetActive(true);
