@@ -62,7 +62,7 @@ public class ParkingPositionScript : MonoBehaviour {
 	}
     void OnTriggerEnter(Collider other)
 	{
-		if (other.GetComponent<Collider>().tag.Equals("GameController"))
+		if (other.tag.Equals("GameController"))
 		{
             isInParkingPosition = true;
             parkingImage.gameObject.SetActive(true);
@@ -71,7 +71,7 @@ public class ParkingPositionScript : MonoBehaviour {
 
     void OnTriggerExit(Collider other)
     {
-        if (other.GetComponent<Collider>().tag.Equals("GameController"))
+        if (other.tag.Equals("GameController"))
         {
             isInParkingPosition = false;
             parkingImage.fillAmount = 0;

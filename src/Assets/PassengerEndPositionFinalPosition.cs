@@ -15,7 +15,7 @@ public class PassengerEndPositionFinalPosition : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.GetComponent<Collider>().tag.Equals("passengers"))
+		if (other.tag.Equals("passengers"))
 		{
 			FinalPositionScript.PassengerCount++;
 			other.gameObject.SetActive(false);
