@@ -258,9 +258,9 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 	void BusStatus(int busNumber)
 	{
 		if (busNumber != 1) {
-			int temp = PlayerPrefs.GetInt ("Bus" + busNumber + "Status");
+			int busStatus = PlayerPrefs.GetInt ("Bus" + busNumber + "Status");
 
-			if (temp == 0) {
+			if (busStatus == 0) {
 				print (PlayerPrefs.GetInt ("Bus" + busNumber + "Status"));
 				Locked.SetActive (true);
 				lockedimage.SetActive (true);
@@ -269,7 +269,7 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 				demoCoin.SetActive (true);
 				BusPriceText.text = string.Empty + busPrices [busNumber - 2];
 
-			} else if (temp == 1) {
+			} else if (busStatus == 1) {
 				print (PlayerPrefs.GetInt ("Bus" + busNumber + "Status"));
 				Locked.SetActive (false);
 				lockedimage.SetActive (false);
@@ -333,8 +333,8 @@ public class HorizontalScrollSnapTest : MonoBehaviour {
 	{
 		
 
-		int bus = PlayerPrefs.GetInt ("Bus" + (minbuttonNum + 1) + "Status");
-		if (bus == 1 || minbuttonNum == 0) {
+		int busStatus = PlayerPrefs.GetInt ("Bus" + (minbuttonNum + 1) + "Status");
+		if (busStatus == 1 || minbuttonNum == 0) {
 			print ("playButtonClicked and bus " + minbuttonNum);
 			PlayerPrefs.SetInt ("SelectedBus", (minbuttonNum + 1));
 			GameObject.Find ("Loading").GetComponent<Image> ().enabled = true;
