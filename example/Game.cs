@@ -1,4 +1,4 @@
-// The start: plays the host's part for the game's scripts on the engine stand-in in stubs/.
+// Plays the host's part for the game's scripts on the engine stand-in in stubs/.
 // It builds the scenes the scripts load, binds their public fields, and turns typed commands
 // into button clicks, keys, time and triggers.
 using System;

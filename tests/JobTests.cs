@@ -1,4 +1,4 @@
-// One test a job of shared/jobs.md, each driving the example's scenes through its commands.
+// One test a job of the game, each driving the example's scenes through its commands.
 // All in one class, so they run one at a time: the engine stand-in is static state.
 using System;
 using System.IO;
